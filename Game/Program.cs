@@ -23,6 +23,10 @@ public static class Program {
 		Application.scenes = new List<Action> { MainMenu, LevelSelect, LoadingScreen, Game };
 		foreach (string clip in new[] { "MianBgm", "GameBgm", "Hurt" })
 			Resources.Add("Audio/" + clip, Clip(clip));
+		for (int i = 1; i <= 20; i++)
+			Level("Levels/Level " + i);
+		Level("Challenge/Challenge").AddComponent<SWAT_LevelData>().Missions = Missions(1, 90);
+		Level("Survival/Survival").AddComponent<SWAT_LevelData>().Missions = Missions(1, 0);
 		Application.LoadLevel(0);
 		Application.Frame();
 	}
@@ -51,6 +55,18 @@ public static class Program {
 					break;
 				case "key":
 					Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+					break;
+				case "hit":
+					GameObject target = Find(words[1]);
+					AS_BulletHiter hiter = target.GetComponent<AS_BulletHiter>();
+					if (hiter)
+						hiter.OnHit(new RaycastHit { point = target.transform.position }, null);
+					SWAT_Status status = target.GetComponent<SWAT_Status>();
+					if (status)
+						status.ApplyDamage(int.Parse(words[2]));
+					break;
+				case "mode":
+					GameManager.CurrentMode = (GameManager.GameMode)Enum.Parse(typeof(GameManager.GameMode), words[1]);
 					break;
 				case "load":
 					Application.LoadLevel(int.Parse(words[1]));
@@ -167,6 +183,70 @@ public static class Program {
 		loading.Messages = tips.Select((tip, i) => Label("Tip" + (i + 1), o, tip).gameObject).ToArray();
 	}
 
+	/// <summary>
+	/// Each mission asks for the level's car and a score of 200: the car's 100 and both destructibles' 50.
+	/// </summary>
+	static SWAT_LevelData.LevelMission[] Missions(int count, int limitTime) {
+		return Enumerable.Range(0, count).Select(i => new SWAT_LevelData.LevelMission { LimitTime = limitTime, ShootCar = 1, GetScore = 200, PlayerPos = 1 + i % 3 }).ToArray();
+	}
+
+	/// <summary>
+	/// A level prefab: a car, and a barrel that explodes beside a crate.
+	/// </summary>
+	static GameObject Level(string path) {
+		GameObject level = Prefab(path, Make(path.Substring(path.IndexOf('/') + 1)));
+		GameObject car = Make("Car", level, 5);
+		car.AddComponent<BoxCollider>();
+		car.AddComponent<Hit_Car>().HitSound = Clip("CarHit");
+		car.AddComponent<CarStatus>();
+		foreach (string name in new[] { "Barrel", "Crate" })
+		{
+			GameObject o = Make(name, level, name == "Barrel" ? 10 : 11);
+			o.AddComponent<BoxCollider>();
+			o.AddComponent<Rigidbody>();
+			SWAT_DestructibleObject d = o.AddComponent<SWAT_DestructibleObject>();
+			d.score = 50;
+			d.CanExplosion = name == "Barrel";
+		}
+		return level;
+	}
+
 	static void Game() {
+		GameObject player = Make("Player");
+		player.tag = "Player";
+		Make("Gun", player).AddComponent<KeepYZRotation>();
+		GameObject o = Make("GameManager");
+		GameManager gm = o.AddComponent<GameManager>();
+		gm.StartPos = new[] { 0, 20, 40 }.Select(x => Make("StartPos", null, x).transform).ToArray();
+		gm.LevelDatas = o.AddComponent<SWAT_LevelData>();
+		gm.LevelDatas.Missions = Missions(20, 60);
+		GameObject ui = Make("UI Root");
+		gm.TipPlane = Make("TipPlane", ui);
+		Label("Tip", gm.TipPlane, "Destroy the car and score 200");
+		Button("Start", gm.TipPlane, gm.StartGame);
+		gm.GamePlane = Make("GamePlane", ui).AddComponent<UIInit>();
+		Make("LifeBar_Top", Make("Life", gm.GamePlane.gameObject)).AddComponent<UISprite>();
+		gm.GamePlane.HurtFlash = Label("Hurt", gm.GamePlane.gameObject, "hurt").gameObject;
+		gm.GamePlane.HurtFlash.SetActive(false);
+		gm.OverPlane = Make("OverPlane", ui);
+		gm.OverTitle = Label("Title", gm.OverPlane, "");
+		gm.OverStatus = Make("Status", gm.OverPlane);
+		foreach (string name in new[] { "Time", "Kills", "Score", "Best" })
+		{
+			Label(name, gm.OverStatus, name);
+			Label(name + "Value", gm.OverStatus, "");
+		}
+		gm.HomeButton = Button("Home", gm.OverPlane, () => Application.LoadLevel(0));
+		gm.RestartButton = Button("Restart", gm.OverPlane, () => Application.LoadLevel(2));
+		gm.NextButton = Button("Next", gm.OverPlane, () => Application.LoadLevel(2));
+		gm.ShowFreeRivive = Make("RevivePlane", ui);
+		Button("Revive", gm.ShowFreeRivive, gm.FreeRevive);
+		Button("GiveUp", gm.ShowFreeRivive, gm.GameOver);
+		gm.MiniMap = Make("MiniMap", ui);
+		gm.GunZoom = Make("GunZoom", ui);
+		gm.Crosshair = Make("Crosshair", ui);
+		gm.ActionCamera = Make("ActionCamera");
+		gm.HitHeroParticle = Make("HitHeroParticle").AddComponent<ParticleSystem>();
+		gm.EasyTouchControlsCanvas = Make("EasyTouchControls").AddComponent<Canvas>();
 	}
 }

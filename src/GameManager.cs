@@ -131,6 +131,17 @@ public class GameManager : MonoBehaviour {
 		// prompt.
 		curTime = 30;
 	}
+	/// <summary>
+	/// The tip panel's start button: closes the tip and lets the Level-mode timer run.
+	/// </summary>
+	public void StartGame()
+	{
+		TipPlane.SetActive(false);
+		GamePlane.gameObject.SetActive(true);
+		Time.timeScale = 1;
+		IsGamePause = false;
+		EasyTouchControlsCanvas.enabled = true;
+	}
 	void ShowFreeReviveUI()
 	{
 		// Only one revive is allowed. A second failure ends the game.
@@ -298,13 +309,13 @@ public class GameManager : MonoBehaviour {
 		GamePlane.GetHurt();
 
 		HeroHP -= AttackDamage;
-		GamePlane.transform.Find("Life/LifeBar_Top").GetComponent<UISprite>().fillAmount =  HeroHP/ 100.0f;
 		if (HeroHP <= 0)
 		{
 			// Clamped so the bar fill never goes below zero.
 			HeroHP = 0;
 			ShowFreeReviveUI();
 		}
+		GamePlane.transform.Find("Life/LifeBar_Top").GetComponent<UISprite>().fillAmount =  HeroHP/ 100.0f;
 	}
 
 	internal void DestroyCar( int score)

@@ -195,7 +195,6 @@ namespace UnityEngine
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
 	/// <summary>Kept as Euler degrees, applied z, then x, then y as Unity's.</summary>
@@ -367,12 +366,9 @@ namespace UnityEngine
 	/// <summary>A clip's events call their methods on the object as the clip starts.</summary>
 	public class Animation : Behaviour {
 		Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
-		string playing;
 		public void AddClip(AnimationClip clip, string newName) { clips[newName] = clip; }
-		public bool IsPlaying(string name) { return playing == name; }
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
 		public void Play(string animation) {
-			playing = animation;
 			if (clips.ContainsKey(animation))
 				clips[animation].events.ForEach(e => gameObject.SendMessage(e.functionName));
 		}
