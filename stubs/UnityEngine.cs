@@ -36,7 +36,7 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float t = 0) { Application.dying.Add(Tuple.Create(obj, Time.time + t)); }
 		public static void DontDestroyOnLoad(Object target) { Application.kept.Add(target); }
 		public static T[] FindObjectsOfType<T>() where T : Component {
-			return GameObject.roots.ToArray().SelectMany(g => g.GetComponentsInChildren<T>()).ToArray();
+			return GameObject.Scene().SelectMany(g => g.comps.OfType<T>()).ToArray();
 		}
 	}
 
@@ -65,6 +65,8 @@ namespace UnityEngine
 		public T[] GetComponents<T>() { return comps.OfType<T>().ToArray(); }
 		/// <summary>This object's and its active children's, in hierarchy order.</summary>
 		public T[] GetComponentsInChildren<T>() { return Tree(true).SelectMany(g => g.comps.OfType<T>()).ToArray(); }
+		/// <summary>The scene's active objects, in hierarchy order.</summary>
+		internal static IEnumerable<GameObject> Scene() { return roots.ToArray().SelectMany(g => g.Tree(true)); }
 		internal IEnumerable<GameObject> Tree(bool activeOnly) {
 			if (activeOnly && !activeSelf)
 				return new GameObject[0];
@@ -73,7 +75,7 @@ namespace UnityEngine
 
 		/// <summary>An active object by name, or by a path such as "a/b/c".</summary>
 		public static GameObject Find(string name) {
-			return roots.ToArray().SelectMany(g => g.Tree(true)).FirstOrDefault(g => {
+			return Scene().FirstOrDefault(g => {
 				string path = g.name;
 				for (Transform p = g.transform.parent; p; p = p.parent)
 					path = p.name + "/" + path;
@@ -81,7 +83,7 @@ namespace UnityEngine
 			});
 		}
 		public static GameObject FindGameObjectWithTag(string tag) {
-			return roots.ToArray().SelectMany(g => g.Tree(true)).FirstOrDefault(g => g.tag == tag);
+			return Scene().FirstOrDefault(g => g.tag == tag);
 		}
 		public void SendMessage(string methodName) {
 			foreach (MonoBehaviour b in GetComponents<MonoBehaviour>())
