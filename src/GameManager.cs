@@ -115,7 +115,7 @@ public class GameManager : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Refills HP and gives 30 seconds. IsFreeRevived makes the next failure skip the prompt.
+	/// Refills HP and, outside Survival, gives 30 seconds. IsFreeRevived makes the next failure skip the prompt.
 	/// </summary>
 	public void FreeRevive()
 	{
@@ -128,8 +128,9 @@ public class GameManager : MonoBehaviour {
 		HeroHP = 100;
 		GamePlane.transform.Find("Life/LifeBar_Top").GetComponent<UISprite>().fillAmount = 1.0f;
 		// With curTime above zero, Update takes the ticking branch again instead of reopening the
-		// prompt.
-		curTime = 30;
+		// prompt. Survival's curTime is the time survived and is kept.
+		if (CurrentMode != GameMode.Survival)
+			curTime = 30;
 	}
 	/// <summary>
 	/// The tip panel's start button: closes the tip and lets the Level-mode timer run.

@@ -370,6 +370,7 @@ namespace UnityEngine
 		Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
 		public void AddClip(AnimationClip clip, string newName) { clips[newName] = clip; }
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
+		public void CrossFadeQueued(string animation, float fadeLength) { Play(animation); }
 		public void Play(string animation) {
 			if (clips.ContainsKey(animation))
 				clips[animation].events.ForEach(e => gameObject.SendMessage(e.functionName));

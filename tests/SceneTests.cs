@@ -163,6 +163,9 @@ public class SceneTests {
 		Assert.False(Active("OverPlane"));
 		Do("mode Survival", "load 3", "wait 2.1");
 		Assert.Equal(3, Game._CurTime);
+		Game.HurtPlayer(100);
+		Do("click Revive");
+		Assert.Equal(3, Game._CurTime);
 	}
 
 	[Fact]

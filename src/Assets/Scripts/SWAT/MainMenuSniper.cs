@@ -33,7 +33,7 @@ namespace Assets.Scripts.SWAT
 			mAudioSource.PlayOneShot(BoltAudioClip);
 			mAnimation.Play(BoltAnimtationStr);
 			// Fades back to idle over 1 s after the bolt animation.
-			mAnimation.CrossFade(IdleAnimtationStr,1f);
+			mAnimation.CrossFadeQueued(IdleAnimtationStr,1f);
 			// Skipped when either is unset. The shell prefab must carry a Rigidbody.
 			if (Shell && ShellSpawn)
 			{
