@@ -28,12 +28,12 @@ public class TimeUtil
 		if (milliSecondsDigitNum == 2)
 		{
 			milliSecond = milliSecond/10;
-			return String.Format("{0}:{1}", FormatSecondToString(second,isShowHour), milliSecond < 10 ? "0"+ milliSecond : milliSecond.ToString());
+			return String.Format("{0}:{1}", FormatSecondToString(second,isShowHour), milliSecond < 10 ? ZERO+ milliSecond : milliSecond.ToString());
 		}
 
 		// Any digit count other than 1 or 2 shows all three millisecond digits, zero-padded.
 		return String.Format("{0}:{1}", FormatSecondToString(second,isShowHour),
-		                     milliSecond < 10 ? DOUBLE_ZERO+ milliSecond : (milliSecond < 100) ?  "0"+ milliSecond : milliSecond.ToString());
+		                     milliSecond < 10 ? DOUBLE_ZERO+ milliSecond : (milliSecond < 100) ?  ZERO+ milliSecond : milliSecond.ToString());
 	}
 
 	/// <summary>
@@ -51,16 +51,16 @@ public class TimeUtil
 		// string stays empty.
 		if (minute < 60)
 		{
-			formatStr = String.Format("{0} : {1}", minute < 10 ? "0"+ minute : minute.ToString(),
-			                          second < 10 ? "0"+ second : second.ToString());
+			formatStr = String.Format("{0} : {1}", minute < 10 ? ZERO+ minute : minute.ToString(),
+			                          second < 10 ? ZERO+ second : second.ToString());
 		}
 		else if(isShowHour)
 		{
 			// For example, 3725 seconds gives "1 : 02 : 05". The hour is not padded.
 			int hour = seconds / (3600);
 			minute = minute - hour * 60;
-			formatStr = String.Format("{0} : {1} : {2}", hour, minute < 10 ? "0"+ minute : minute.ToString(),
-			                          second < 10 ? "0"+ second : second.ToString());
+			formatStr = String.Format("{0} : {1} : {2}", hour, minute < 10 ? ZERO+ minute : minute.ToString(),
+			                          second < 10 ? ZERO+ second : second.ToString());
 		}
 
 		return formatStr;
