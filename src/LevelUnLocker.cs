@@ -99,11 +99,11 @@ public class LevelUnLocker : MonoBehaviour {
 			PreviousPage.SetActive(true);
 	}
 
-	public void GoLevel(GameObject i) {
-		Debug.Log(int.Parse(i.GetComponent<UILabel>().text));
+	public void GoLevel(GameObject levelNum) {
+		Debug.Log(int.Parse(levelNum.GetComponent<UILabel>().text));
 		// The label text is the 1-based level number, which GameManager converts back to an index.
 		// A non-numeric label makes int.Parse throw.
-		PlayerPrefs.SetInt("CurLevel", int.Parse(i.GetComponent<UILabel>().text));
+		PlayerPrefs.SetInt("CurLevel", int.Parse(levelNum.GetComponent<UILabel>().text));
 		
 		Application.LoadLevel(2);
 	}
