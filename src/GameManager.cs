@@ -262,8 +262,8 @@ public class GameManager : MonoBehaviour {
 				IsGamePause = false;
 				// Challenge and Survival replace LevelDatas with the data on the spawned prefab
 				// and always use Missions[0].
-				GameObject Levels = (GameObject)Instantiate(Resources.Load("Challenge/Challenge"), new Vector3(0, 0, 0), Quaternion.identity);
-				LevelDatas = Levels.GetComponent<Assets.Scripts.SWAT.SWAT_LevelData>();
+				GameObject ChallengeLevels = (GameObject)Instantiate(Resources.Load("Challenge/Challenge"), new Vector3(0, 0, 0), Quaternion.identity);
+				LevelDatas = ChallengeLevels.GetComponent<Assets.Scripts.SWAT.SWAT_LevelData>();
 				curTime = LevelDatas.Missions[0].LimitTime;
 				_CurPosition = LevelDatas.Missions[0].PlayerPos;
 				break;
@@ -271,8 +271,8 @@ public class GameManager : MonoBehaviour {
 				curLevel = 0;
 				IsGamePause = false;
 				curTime = 1;
-				GameObject Levels1 = (GameObject)Instantiate(Resources.Load("Survival/Survival"), new Vector3(0, 0, 0), Quaternion.identity);
-				LevelDatas = Levels1.GetComponent<Assets.Scripts.SWAT.SWAT_LevelData>();
+				GameObject SurvivalLevels = (GameObject)Instantiate(Resources.Load("Survival/Survival"), new Vector3(0, 0, 0), Quaternion.identity);
+				LevelDatas = SurvivalLevels.GetComponent<Assets.Scripts.SWAT.SWAT_LevelData>();
 				_CurPosition = LevelDatas.Missions[0].PlayerPos;
 				break;
 		}
